@@ -1,0 +1,57 @@
+using System.Net;
+using System.Text;
+using System.IO;
+using System.Runtime.InteropServices;
+using System;
+namespace RestClient_IsmLite
+{
+	[ClassInterface(ClassInterfaceType.AutoDual)]
+	public class TTS
+	{
+		private string uri ="";		
+		public TTS()
+		{}
+		public string synthesizeTTS(string strinputstr, string strinputlang)
+		{
+			uri = "http://10.210.0.188/tts1/festival_cs_plugin.php";
+
+			strinputstr = strinputstr.Replace("\"", "\\\"");
+			string strInputSpeed = "normal";
+			string strInpuce = DateTime.Now.ToString("yyyyMMddHHmmss");
+			string json = "Languages=" + strinputlang + "&voice=voice1&ex=execute&op=" + strinputstr + "&count="
+				+ strInpuce + "&speed=" + strInputSpeed;
+
+			HttpWebRequest httpWebRequest = WebRequest.Create(new Uri(uri)) as HttpWebRequest;
+			httpWebRequest.Method = "POST";
+			httpWebRequest.ContentType = "application/x-www-form-urlencoded";
+			httpWebRequest.ContentLength = json.Length;
+			byte[] postBytes = Encoding.UTF8.GetBytes(json.ToString());
+			httpWebRequest.ContentLength = postBytes.Length;
+			using (Stream requestStream = httpWebRequest.GetRequestStream())
+			{
+				requestStream.Write(postBytes, 0, postBytes.Length);
+			}
+			HttpWebResponse httpResponse = httpWebRequest.GetResponse() as HttpWebResponse;
+
+			try
+			{
+				ServicePointManager.Expect100Continue = false;
+				using (HttpWebResponse response = httpWebRequest.GetResponse() as HttpWebResponse)
+				{
+					string output = (new StreamReader(response.GetResponseStream())).ReadToEnd();
+				
+					string filePath = "http://10.210.0.188/tts1/wav_output/fest_out" + strInpuce + ".wav";
+					WebClient webClient = new WebClient();
+					return filePath;
+
+				}
+
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e.Message);
+				return "fails";
+			}
+		}
+	}
+}
