@@ -13,14 +13,16 @@ namespace RestClient_IsmLite
 	public class LeveragingWS
 	{
 		private string uri = "";
+		private string baseUri;
 				
 		public LeveragingWS()
 		{
+			baseUri = Environment.GetEnvironmentVariable("ISM_LEVERAGE_URL") ?? "https://leverage.example";
 			}
 
 		public string GetMultiSuggestionFromMTSystem(string[] paramName, string[] paramVal)
 		{
-		uri = "https://leverage.example/api/wrapper/GetAlternativeTranslations";
+		uri = baseUri + "/api/wrapper/GetAlternativeTranslations";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(uri));
 			 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
 			request.Method = "POST";
@@ -61,7 +63,7 @@ namespace RestClient_IsmLite
 		}
 		public string GetMultiSuggestion(string[] paramName, string[] paramVal)
 		{
-		   uri = "https://leverage.example/api/Leveraging/GetSuggestion";
+		   uri = baseUri + "/api/Leveraging/GetSuggestion";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(uri));
 			
 			request.Method = "POST";
@@ -105,7 +107,7 @@ namespace RestClient_IsmLite
 
         public string GetSuggestion(string[] paramName, string[] paramVal)
 		{
-		uri = "https://leverage.example/api/Leveraging/GetLeverage";
+		uri = baseUri + "/api/Leveraging/GetLeverage";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(uri));
 			  ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12; 
 			request.Method = "POST";

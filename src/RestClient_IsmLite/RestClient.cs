@@ -15,7 +15,7 @@ namespace RestClient_IsmLite
 		private string urlAddress;
 		public RestClient()
 		{
-			urlAddress = "http://service-host.example/ismtest/ism.Service1.svc?wsdl";
+			urlAddress = Environment.GetEnvironmentVariable("ISM_SERVICE_URL") ?? "http://service-host.example/ismtest/ism.Service1.svc/";
 		}
 
 

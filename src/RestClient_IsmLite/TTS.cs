@@ -9,11 +9,14 @@ namespace RestClient_IsmLite
 	public class TTS
 	{
 		private string uri ="";		
+		private string baseUri;
 		public TTS()
-		{}
+		{
+			baseUri = Environment.GetEnvironmentVariable("ISM_TTS_URL") ?? "http://10.210.0.188";
+		}
 		public string synthesizeTTS(string strinputstr, string strinputlang)
 		{
-			uri = "http://10.210.0.188/tts1/festival_cs_plugin.php";
+			uri = baseUri + "/tts1/festival_cs_plugin.php";
 
 			strinputstr = strinputstr.Replace("\"", "\\\"");
 			string strInputSpeed = "normal";
@@ -40,7 +43,7 @@ namespace RestClient_IsmLite
 				{
 					string output = (new StreamReader(response.GetResponseStream())).ReadToEnd();
 				
-					string filePath = "http://10.210.0.188/tts1/wav_output/fest_out" + strInpuce + ".wav";
+					string filePath = baseUri + "/tts1/wav_output/fest_out" + strInpuce + ".wav";
 					WebClient webClient = new WebClient();
 					return filePath;
 
