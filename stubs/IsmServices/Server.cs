@@ -94,9 +94,10 @@ namespace IsmServices
 					response.StatusCode = espeak.ExitCode == 0 ? 200 : 500;
 					break;
 				default:
-					if (request.HttpMethod == "GET" && path.StartsWith(WavOutput) && File.Exists(WavFile(path.Substring(WavOutput.Length))))
+					string wav = WavFile(path);
+					if (request.HttpMethod == "GET" && path.StartsWith(WavOutput) && File.Exists(wav))
 					{
-						Write(response, "audio/wav", File.ReadAllBytes(WavFile(path.Substring(WavOutput.Length))));
+						Write(response, "audio/wav", File.ReadAllBytes(wav));
 					}
 					else
 					{
