@@ -68,14 +68,15 @@ namespace RestClient_IsmLite.Tests
 			Dictionary<string, string> fields = new Dictionary<string, string> { ["input"] = "rock & roll", ["lang"] = "नमस्ते दुनिया" };
 			Func<string> call = () => (string)typeof(LeveragingWS).GetMethod(method).Invoke(new LeveragingWS(), new object[] { fields.Keys.ToArray(), fields.Values.ToArray() });
 			Assert.Equal(fields, JsonSerializer.Deserialize<Dictionary<string, string>>(call()));
-			Environment.SetEnvironmentVariable("ISM_LEVERAGE_URL", standIn.Url + "/missing");
+			string leverageUrl = Environment.GetEnvironmentVariable("ISM_LEVERAGE_URL");
+			Environment.SetEnvironmentVariable("ISM_LEVERAGE_URL", leverageUrl + "/missing");
 			try
 			{
 				Assert.Null(call());
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("ISM_LEVERAGE_URL", standIn.Url);
+				Environment.SetEnvironmentVariable("ISM_LEVERAGE_URL", leverageUrl);
 			}
 		}
 
@@ -98,6 +99,7 @@ namespace RestClient_IsmLite.Tests
 		public void CheckForServerStatusIsFalseWhereNothingListens()
 		{
 			Assert.True(new RestClient().CheckForServerStatus());
+			string serviceUrl = Environment.GetEnvironmentVariable("ISM_SERVICE_URL");
 			Environment.SetEnvironmentVariable("ISM_SERVICE_URL", "http://127.0.0.1:" + StandIn.FreePort() + "/ismtest/ism.Service1.svc/");
 			try
 			{
@@ -105,7 +107,7 @@ namespace RestClient_IsmLite.Tests
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("ISM_SERVICE_URL", standIn.Url + "/ismtest/ism.Service1.svc/");
+				Environment.SetEnvironmentVariable("ISM_SERVICE_URL", serviceUrl);
 			}
 		}
 
