@@ -24,7 +24,7 @@ namespace RestClient_IsmLite
 		{
 		uri = baseUri + "/api/wrapper/GetAlternativeTranslations";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(uri));
-			 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+			 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			request.Method = "POST";
 			request.ContentType = "application/x-www-form-urlencoded";
 			StringBuilder data = new StringBuilder(); 

@@ -68,6 +68,7 @@ namespace RestClient_IsmLite.Tests
 			Dictionary<string, string> fields = new Dictionary<string, string> { ["input"] = "rock & roll", ["lang"] = "नमस्ते दुनिया" };
 			Func<string> call = () => (string)typeof(LeveragingWS).GetMethod(method).Invoke(new LeveragingWS(), new object[] { fields.Keys.ToArray(), fields.Values.ToArray() });
 			Assert.Equal(fields, JsonSerializer.Deserialize<Dictionary<string, string>>(call()));
+			Assert.NotEqual(SecurityProtocolType.Tls, ServicePointManager.SecurityProtocol);
 			string leverageUrl = Environment.GetEnvironmentVariable("ISM_LEVERAGE_URL");
 			Environment.SetEnvironmentVariable("ISM_LEVERAGE_URL", leverageUrl + "/missing");
 			try
