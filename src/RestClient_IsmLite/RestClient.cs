@@ -28,7 +28,7 @@ namespace RestClient_IsmLite
 			string sResponse = "";
 			char[] splitchar ={ ':', ',', '"', '{', '}','\\'}; 
 			string[] arrResponse=null;
-			request = WebRequest.Create(urlAddress + "CallTranslateofLeveragingService?uuid=" + GenerateUserID() +  "&serviceName = Isuggest&lang=" + langMn + "&input=" + inputString + "&input_locale = eng"+"&Target_locale="+ outputLocale+"&delimiter=^") as HttpWebRequest;
+			request = WebRequest.Create(urlAddress + "CallTranslateofLeveragingService?uuid=" + GenerateUserID() +  "&serviceName=Isuggest&lang=" + langMn + "&input=" + Uri.EscapeDataString(inputString) + "&input_locale=eng"+"&Target_locale="+ outputLocale+"&delimiter=^") as HttpWebRequest;
 			using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
 			{
 				sResponse = (new System.IO.StreamReader(response.GetResponseStream())).ReadToEnd();

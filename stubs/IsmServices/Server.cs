@@ -79,6 +79,11 @@ namespace IsmServices
 				case "GET " + Service:
 					break;
 				case "GET " + Service + "CallTranslateofLeveragingService":
+					if (request.QueryString["serviceName"] != "Isuggest" || request.QueryString["input_locale"] == null)
+					{
+						response.StatusCode = 400;
+						break;
+					}
 					Write(response, JsonType, Json(new Dictionary<string, string> { ["CallTranslateofLeveragingServiceResult"] = request.QueryString["input"] }));
 					break;
 				case "GET " + Service + "CheckforUpdates":

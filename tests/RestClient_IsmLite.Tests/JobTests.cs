@@ -84,7 +84,7 @@ namespace RestClient_IsmLite.Tests
 		[Fact]
 		public void CallTranslateofLeveragingServiceReturnsTheTranslation()
 		{
-			Assert.Equal("नमस्ते duniya", new RestClient().CallTranslateofLeveragingService("hindi", "नमस्ते duniya", "hin"));
+			Assert.Equal("नमस्ते duniya & more #1 + 2", new RestClient().CallTranslateofLeveragingService("hindi", "नमस्ते duniya & more #1 + 2", "hin"));
 		}
 
 		[Fact]
