@@ -2,6 +2,7 @@ using System.Net;
 using System.Text;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Web;
 using System;
 namespace RestClient_IsmLite
 {
@@ -21,7 +22,7 @@ namespace RestClient_IsmLite
 			strinputstr = strinputstr.Replace("\"", "\\\"");
 			string strInputSpeed = "normal";
 			string strInpuce = DateTime.Now.ToString("yyyyMMddHHmmss");
-			string json = "Languages=" + strinputlang + "&voice=voice1&ex=execute&op=" + strinputstr + "&count="
+			string json = "Languages=" + strinputlang + "&voice=voice1&ex=execute&op=" + HttpUtility.UrlEncode(strinputstr) + "&count="
 				+ strInpuce + "&speed=" + strInputSpeed;
 
 			HttpWebRequest httpWebRequest = WebRequest.Create(new Uri(uri)) as HttpWebRequest;

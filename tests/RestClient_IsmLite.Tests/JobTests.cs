@@ -115,10 +115,12 @@ namespace RestClient_IsmLite.Tests
 		[Fact]
 		public async Task SynthesizeTTSReturnsTheAddressOfTheSpokenWav()
 		{
-			string wav = new TTS().synthesizeTTS("namaste duniya", "hindi");
+			string wav = new TTS().synthesizeTTS("namaste & duniya", "hindi");
 			Assert.Matches(new Regex("^" + Regex.Escape(standIn.Url) + "/tts1/wav_output/fest_out[0-9]{14}\\.wav$"), wav);
 			byte[] file = await new HttpClient().GetByteArrayAsync(wav);
 			Assert.Equal("RIFF", Encoding.ASCII.GetString(file, 0, 4));
+			byte[] namaste = await new HttpClient().GetByteArrayAsync(new TTS().synthesizeTTS("namaste", "hindi"));
+			Assert.True(file.Length > namaste.Length, "the whole text is spoken");
 		}
 	}
 }
