@@ -99,7 +99,7 @@ namespace RestClient_IsmLite
 		{
 			bool responseMsg = true;
 			request = WebRequest.Create(urlAddress) as HttpWebRequest;
-			try { request.GetResponse(); }
+			try { request.GetResponse().Dispose(); }
 			 catch (WebException)
 			{
 				return false;

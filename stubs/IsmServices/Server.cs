@@ -77,6 +77,7 @@ namespace IsmServices
 					Write(response, JsonType, Json(fields));
 					break;
 				case "GET " + Service:
+					Write(response, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body>ISM service</body></html>"));
 					break;
 				case "GET " + Service + "CallTranslateofLeveragingService":
 					if (request.QueryString["serviceName"] != "Isuggest" || request.QueryString["input_locale"] == null)

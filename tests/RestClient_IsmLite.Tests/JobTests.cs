@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -97,9 +98,14 @@ namespace RestClient_IsmLite.Tests
 		}
 
 		[Fact]
-		public void CheckForServerStatusIsFalseWhereNothingListens()
+		public void CheckForServerStatusLetsGoOfItsConnectionAndIsFalseWhereNothingListens()
 		{
-			Assert.True(new RestClient().CheckForServerStatus());
+			int sockets = OpenSockets();
+			for (int i = 0; i < 20; i++)
+			{
+				Assert.True(new RestClient().CheckForServerStatus());
+			}
+			Assert.InRange(OpenSockets(), 0, sockets + 10);
 			string serviceUrl = Environment.GetEnvironmentVariable("ISM_SERVICE_URL");
 			Environment.SetEnvironmentVariable("ISM_SERVICE_URL", "http://127.0.0.1:" + StandIn.FreePort() + "/ismtest/ism.Service1.svc/");
 			try
@@ -110,6 +116,12 @@ namespace RestClient_IsmLite.Tests
 			{
 				Environment.SetEnvironmentVariable("ISM_SERVICE_URL", serviceUrl);
 			}
+		}
+
+		// Both ends of each connection to the in-process stand-in.
+		private static int OpenSockets()
+		{
+			return new DirectoryInfo("/proc/self/fd").GetFileSystemInfos().Count(f => f.LinkTarget != null && f.LinkTarget.StartsWith("socket:"));
 		}
 
 		[Fact]
