@@ -21,15 +21,15 @@ namespace RestClient_IsmLite
 
 			strinputstr = strinputstr.Replace("\"", "\\\"");
 			string strInputSpeed = "normal";
-			string strInpuce = DateTime.Now.ToString("yyyyMMddHHmmss");
-			string json = "Languages=" + strinputlang + "&voice=voice1&ex=execute&op=" + HttpUtility.UrlEncode(strinputstr) + "&count="
-				+ strInpuce + "&speed=" + strInputSpeed;
+			string strInputCount = DateTime.Now.ToString("yyyyMMddHHmmss");
+			string postData = "Languages=" + strinputlang + "&voice=voice1&ex=execute&op=" + HttpUtility.UrlEncode(strinputstr) + "&count="
+				+ strInputCount + "&speed=" + strInputSpeed;
 
 			HttpWebRequest httpWebRequest = WebRequest.Create(new Uri(uri)) as HttpWebRequest;
 			httpWebRequest.Method = "POST";
 			httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-			httpWebRequest.ContentLength = json.Length;
-			byte[] postBytes = Encoding.UTF8.GetBytes(json.ToString());
+			httpWebRequest.ContentLength = postData.Length;
+			byte[] postBytes = Encoding.UTF8.GetBytes(postData.ToString());
 			httpWebRequest.ContentLength = postBytes.Length;
 			using (Stream requestStream = httpWebRequest.GetRequestStream())
 			{
@@ -44,7 +44,7 @@ namespace RestClient_IsmLite
 				{
 					string output = (new StreamReader(response.GetResponseStream())).ReadToEnd();
 				
-					string filePath = baseUri + "/tts1/wav_output/fest_out" + strInpuce + ".wav";
+					string filePath = baseUri + "/tts1/wav_output/fest_out" + strInputCount + ".wav";
 					WebClient webClient = new WebClient();
 					return filePath;
 
