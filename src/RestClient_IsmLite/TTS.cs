@@ -28,8 +28,7 @@ namespace RestClient_IsmLite
 			HttpWebRequest httpWebRequest = WebRequest.Create(new Uri(uri)) as HttpWebRequest;
 			httpWebRequest.Method = "POST";
 			httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-			httpWebRequest.ContentLength = postData.Length;
-			byte[] postBytes = Encoding.UTF8.GetBytes(postData.ToString());
+			byte[] postBytes = Encoding.UTF8.GetBytes(postData);
 			httpWebRequest.ContentLength = postBytes.Length;
 			using (Stream requestStream = httpWebRequest.GetRequestStream())
 			{
@@ -45,7 +44,6 @@ namespace RestClient_IsmLite
 					string output = (new StreamReader(response.GetResponseStream())).ReadToEnd();
 				
 					string filePath = baseUri + "/tts1/wav_output/fest_out" + strInputCount + ".wav";
-					WebClient webClient = new WebClient();
 					return filePath;
 
 				}
