@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Web;
 using System;
-using System.Net.Sockets;
 
 
 namespace RestClient_IsmLite

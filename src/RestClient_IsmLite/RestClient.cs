@@ -1,4 +1,3 @@
-using RestClient_IsmLite;
 using System;
 using System.Net;
 namespace RestClient_IsmLite
@@ -97,7 +96,6 @@ namespace RestClient_IsmLite
 		}
 		public bool CheckForServerStatus()
 		{
-			bool responseMsg = true;
 			request = WebRequest.Create(urlAddress) as HttpWebRequest;
 			try { request.GetResponse().Dispose(); }
 			 catch (WebException)
@@ -106,7 +104,7 @@ namespace RestClient_IsmLite
 			}
 			
 			
-			return responseMsg;
+			return true;
 		}
 	}
 }
